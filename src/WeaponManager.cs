@@ -47,7 +47,11 @@ public class WeaponManager:MonoBehaviour {
 						
     } 
     public void  Update (){
-	
+		for (int i=0;i<weapons.Length;i++)
+			if (Input.GetKeyDown(weapons[i].activationKey)&&weapons[i].enabled) ChangeWeapon(i);
+		if (Input.GetKey(fireKey)) StartCoroutine(weapons[activeWeapon].weaponScript.Fire());
+		if (Input.GetKey(secondaryFireKey)&&weapons[activeWeapon].secondaryWeaponScript) StartCoroutine(weapons[activeWeapon].secondaryWeaponScript.Fire());
+		if (Input.GetKeyDown(reloadKey)) weapons[activeWeapon].weaponScript.ForcedReload();
     }
     /// <summary>
     /// Switches only when the target is currently inactive and has enough ammo; choosing the active
