@@ -97,7 +97,7 @@ public class Scene
 		crate = crateMaterial.gameObject;
 		barrel = Target("Barrel", new Vector3(3, 0, 10), new Vector3(1, 2, 1), MaterialType.reactive, decal).gameObject;
 		barrel.AddComponent<Rigidbody>().mass = 20;
-		wall = Target("Wall", new Vector3(0, 0, 15), new Vector3(20, 10, 2), MaterialType.basic, decal).gameObject;
+		wall = Target("Wall", new Vector3(0, 0, 14.5f), new Vector3(20, 10, 2), MaterialType.basic, decal).gameObject;
 		pickup = Make("AmmoPickup", new Vector3(-3, 0, 0));
 		pickup.AddComponent<SimplePickup>().ammoAmountToAdd = 13;
 	}

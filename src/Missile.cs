@@ -26,8 +26,7 @@ public class Missile : MonoBehaviour
 			Quaternion rot = Quaternion.FromToRotation(Vector3.up, contact.normal);
 			Vector3 pos = contact.point;
 			
-			Instantiate(fxPrefab, pos, rot);
-			fxPrefab.SetActive(true);
+			(Instantiate(fxPrefab, pos, rot) as GameObject).SetActive(true);
 			// With multiFx off only the first collision spawns the effect.
 			if(!multiFx)
 				fxPrefab=null;
