@@ -62,7 +62,7 @@ public class Scene
 		var sounds = rifle.gameObject.AddComponent<WeaponSounds>();
 		sounds.idleSound = new AudioClip { name = "idle", length = 1 };
 		sounds.fireSound = new AudioClip { name = "fire", length = 0.25f };
-		sounds.reloadSound = new AudioClip { name = "reload", length = 0.75f };
+		sounds.reloadSound = new AudioClip { name = "reload", length = 1 };
 		var animations = rifle.gameObject.AddComponent<WeaponAnimation>();
 		animations.idleAnimation = new AnimationClip { name = "idle", length = 1 };
 		animations.fireAnimation = new AnimationClip { name = "fire", length = 0.75f };

@@ -47,6 +47,7 @@ public class PhysicsTests : SceneTest
 		Assert.Equal(1, Material(scene.crate).durability);
 		Play("");
 		Assert.False(grenade);
+		Assert.Equal(9, grenade.transform.position.z, 3);
 	}
 
 	[Fact]

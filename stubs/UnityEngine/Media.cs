@@ -35,8 +35,11 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Starts the clip; one already playing goes on.</summary>
 		public void Play(string animation)
 		{
+			if (IsPlaying(animation))
+				return;
 			playing = animation;
 			startTime = Time.time;
 		}
