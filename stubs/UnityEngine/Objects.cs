@@ -281,7 +281,7 @@ namespace UnityEngine
 		static void Run(string method)
 		{
 			foreach (var behaviour in objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
-				if (behaviour && behaviour.enabled && behaviour.gameObject.activeInHierarchy && behaviour.started != (method == "Start"))
+				if (behaviour.enabled && behaviour.gameObject.activeInHierarchy && behaviour.started != (method == "Start"))
 				{
 					behaviour.started = true;
 					Call(behaviour, method, null);
@@ -327,7 +327,7 @@ namespace UnityEngine
 			Physics.Reset();
 			PlayerPrefs.Reload();
 			Input.Set(new KeyCode[0], null);
-			Input.Set(new KeyCode[0], null);
+			Input.Set(new KeyCode[0], null); // nothing held now nor the frame before
 			Screen.lockCursor = false;
 			Screen.showCursor = true;
 		}
