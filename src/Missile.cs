@@ -49,6 +49,8 @@ public class Missile : MonoBehaviour
 			yield return new WaitForEndOfFrame();
 			Destroy(gameObject);
 		}
+		else if(collision.collider.GetComponent(typeof(MaterialGeneric)))
+			(collision.collider.GetComponent(typeof(MaterialGeneric)) as MaterialGeneric).applyDamage(damage);
 		
 		if(destroyOnCollision)
 			Destroy(gameObject);

@@ -34,6 +34,8 @@ public class PhysicsTests : SceneTest
 		Play("");
 		Assert.Equal(1.5f, rocket.transform.position.z, 3);
 		Assert.Equal(0, rocket.transform.position.x, 3);
+		Play("", 5);
+		Assert.False(scene.crate);
 	}
 
 	[Fact]
