@@ -35,10 +35,9 @@ public class WeaponSounds : MonoBehaviour {
 				    audio.clip=idleSound;
 				    audio.Play();
 			    }
-			    else
-				    if (forceIdle) audio.Stop();			
 			    break;
                     case WeaponStatus.fire:
+			    if (forceIdle&&audio.clip==idleSound) audio.Stop();
 			    // When breakFireSound is set, the fire clip restarts on every frame the status is
 			    // fire.
 			    if (breakFireSound)

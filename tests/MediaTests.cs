@@ -31,6 +31,13 @@ public class MediaTests : SceneTest
 		Assert.Equal("idle", Sound());
 		Play("", 4);
 		Assert.Equal("idle", Sound());
+		var sounds = (WeaponSounds)scene.rifle.GetComponent(typeof(WeaponSounds));
+		sounds.forceIdle = true;
+		sounds.breakFireSound = false;
+		Play("");
+		Assert.Equal("idle", Sound());
+		Play("mouse0");
+		Assert.Equal("fire", Sound());
 	}
 
 	[Fact]
