@@ -47,6 +47,7 @@ public class WeaponManager:MonoBehaviour {
 						
     } 
     public void  Update (){
+		if (weapons.Length==0) return;
 		for (int i=0;i<weapons.Length;i++)
 			if (Input.GetKeyDown(weapons[i].activationKey)&&weapons[i].enabled) ChangeWeapon(i);
 		if (Input.GetKey(fireKey)) StartCoroutine(weapons[activeWeapon].weaponScript.Fire());
@@ -54,11 +55,11 @@ public class WeaponManager:MonoBehaviour {
 		if (Input.GetKeyDown(reloadKey)) weapons[activeWeapon].weaponScript.ForcedReload();
     }
     /// <summary>
-    /// Switches only when the target is currently inactive and has enough ammo; choosing the active
-    /// weapon does nothing.
+    /// Switches only when the target is currently inactive and has enough ammo, primary or
+    /// secondary; choosing the active weapon does nothing.
     /// </summary>
     public void ChangeWeapon(int weaponIndex){
-        if ((!weapons[weaponIndex].weaponScript.getGameObject().activeSelf)&&(weapons[weaponIndex].weaponScript.ammo.isEnoughAmmo())){
+        if ((!weapons[weaponIndex].weaponScript.getGameObject().activeSelf)&&(weapons[weaponIndex].weaponScript.ammo.isEnoughAmmo()||weapons[weaponIndex].secondaryWeaponScript&&weapons[weaponIndex].secondaryWeaponScript.ammo.isEnoughAmmo())){
             weapons[activeWeapon].weaponScript.getGameObject().SetActive(false);
             activeWeapon=weaponIndex;
             weapons[activeWeapon].weaponScript.getGameObject().SetActive(true);

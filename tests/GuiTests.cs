@@ -19,6 +19,12 @@ public class GuiTests : SceneTest
 		Assert.Equal(1, scene.manager.activeWeapon);
 		Play(fireButton);
 		Assert.Equal((1, 1), Ammo(scene.rockets));
+		Play("alpha1");
+		Play("mouse0", 37);
+		Assert.Equal((0, 0), Ammo(scene.rifle));
+		Play("alpha2");
+		Play("click 10 10");
+		Assert.Equal(0, scene.manager.activeWeapon);
 	}
 
 	[Fact]
