@@ -86,7 +86,7 @@ public class AmmoHolder
 		if(currentHoldersNum==0)
 			inReload=true;
 		if(currentHoldersNum<maxHolders)
-			currentHoldersNum+=amount;
+			currentHoldersNum=Mathf.Min(currentHoldersNum+amount, maxHolders);
 	}
 
 	public virtual void delHolder()

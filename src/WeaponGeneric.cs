@@ -246,9 +246,9 @@ public class WeaponGeneric : MonoBehaviour// само используемое �
 	
 	public virtual void ForcedReload()
 	{
-		// Only for a partly spent holder with no reload pending; decAmmo(maxInHolder) drops that
-		// holder and loads the next.
-		if(ammo.isEnoughAmmo() && !ammo.inReload && ammo.currentAmmoInHolder<ammo.maxInHolder)
+		// Only for a partly spent holder, with a next one to load and no reload pending;
+		// decAmmo(maxInHolder) drops that holder and loads the next.
+		if(ammo.isEnoughAmmo() && ammo.currentHoldersNum>1 && !ammo.inReload && ammo.currentAmmoInHolder<ammo.maxInHolder)
 			{
 		     ammo.decAmmo(ammo.maxInHolder);
 		     ammo.inReload=true;

@@ -17,6 +17,7 @@ public class WeaponsBasicUI : MonoBehaviour {
 	}
 	
 	public void Update() {
+		if (weaponManager.weapons.Length==0) return;
 		// currentWeapon is refreshed here and also used by the OnGUI buttons.
 		currentWeapon=weaponManager.weapons[weaponManager.activeWeapon];
 		primaryAmmoText.text=currentWeapon.weaponScript.ammo.currentAmmoInHolder.ToString()+"/"+currentWeapon.weaponScript.ammo.currentHoldersNum.ToString();  

@@ -88,6 +88,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float Infinity = float.PositiveInfinity;
+		public static int Min(int a, int b) => a < b ? a : b;
 	}
 
 	public static class Random
