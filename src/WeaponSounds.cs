@@ -15,7 +15,7 @@ public class WeaponSounds : MonoBehaviour {
 	private WeaponStatus weaponStatus;
 	#endregion
 	public void 	Start () {
-		weaponScript=((Component)gameObject.GetComponent(typeof(WeaponGeneric))) as WeaponGeneric;		
+		weaponScript=gameObject.GetComponent(typeof(WeaponGeneric)) as WeaponGeneric;		
 		audio.playOnAwake=false;			
 	}
 	#region UPDATE
