@@ -10,7 +10,7 @@ public class weaponFX
 	public bool resetTransform=false;// если обьект меняет координты, то его положение устанавливается в 
 												//текущей координате расположения точки эмитирования  + поворот соотвествует направлению движения.
 	public float ActivityTime=0.1f;
-	float RemainActivityTime;
+	float ActivityEndTime;
 	
 	public virtual void Init()
 	{
@@ -21,7 +21,7 @@ public class weaponFX
 	{
 		// Before the first Activate the deadline is 0, so the object is hidden from the first
 		// frame.
-		if(RemainActivityTime<=Time.time)//таймер
+		if(ActivityEndTime<=Time.time)//таймер
 			SetFXActive(false);
 	}
 	
@@ -34,7 +34,7 @@ public class weaponFX
 		if (randomize && Random.Range(-1, 1) < 0)
 			active=false;
 		// The deadline is set even when the effect stays hidden.
-		RemainActivityTime=Time.time+ActivityTime;//врем реальное и будет отображено после выстрела
+		ActivityEndTime=Time.time+ActivityTime;//врем реальное и будет отображено после выстрела
 		SetFXActive(active);
 	}
 	
